@@ -1,0 +1,6 @@
+namespace IxleVel
+{
+    public class EncryptionDecryption_F
+    {
+    }
+}
