@@ -9,8 +9,8 @@ namespace IxleVel
 {
     public class ARCOSEncryptionDecryption
     {
-        internal string MyKey = "AES_KEY_BASE64_PLACEHOLDER";
-        internal string MyIV = "AES_IV_BASE64_PLACEHOLDER";
+        internal string MyKey = "+VQyeJ1UPL3nZZw/0oIasbiyrWtWVeyI2uaT/KhxL9I=";
+        internal string MyIV = "BpC/pFfUTTzPTGwhi2ejLw==";
 
         public ARCOSEncryptionDecryption(string uKey, int Level)
         {

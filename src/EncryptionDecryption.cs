@@ -10,8 +10,8 @@ namespace IxleVel
 {
     public class EncryptionDecryption
     {
-        internal string MyKey = "AES_KEY_BASE64_PLACEHOLDER";
-        internal string MyIV = "AES_IV_BASE64_PLACEHOLDER";
+        internal string MyKey = "+VQyeJ1UPL3nZZw/0oIasbiyrWtWVeyI2uaT/KhxL9I=";
+        internal string MyIV = "BpC/pFfUTTzPTGwhi2ejLw==";
 
         EncryptionDecryption_F ende_f = new EncryptionDecryption_F();
 
