@@ -65,30 +65,30 @@ namespace IxleVel
         {
             try
             {
-                FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read);
-
-                FileStream fsOut = new FileStream(fileOut, FileMode.Create, FileAccess.Write);
-                var Password = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
-                Aes alg = Aes.Create();
-                alg.Key = Password.GetBytes(32);
-                alg.IV = Password.GetBytes(16);
-
-                CryptoStream csEncrypt = new CryptoStream(fsOut, alg.CreateEncryptor(), CryptoStreamMode.Write);
-
-                int bufferLen = 4096;
-
-                byte[] buffer = new byte[bufferLen];
-                int bytesRead;
-                do
+                using (FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read))
+                using (FileStream fsOut = new FileStream(fileOut, FileMode.Create, FileAccess.Write))
                 {
-                    bytesRead = fsIn.Read(buffer, 0, bufferLen);
-                    csEncrypt.Write(buffer, 0, bytesRead);
+                    var Password = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                    Aes alg = Aes.Create();
+                    alg.Key = Password.GetBytes(32);
+                    alg.IV = Password.GetBytes(16);
+
+                    CryptoStream csEncrypt = new CryptoStream(fsOut, alg.CreateEncryptor(), CryptoStreamMode.Write);
+
+                    int bufferLen = 4096;
+
+                    byte[] buffer = new byte[bufferLen];
+                    int bytesRead;
+                    do
+                    {
+                        bytesRead = fsIn.Read(buffer, 0, bufferLen);
+                        csEncrypt.Write(buffer, 0, bytesRead);
+                    }
+                    while (bytesRead != 0);
+
+                    csEncrypt.Close();
+                    fsIn.Close();
                 }
-                while (bytesRead != 0);
-
-                csEncrypt.Close();
-                fsIn.Close();
-
             }
             catch (Exception ex)
             { throw ex; }
@@ -148,29 +148,31 @@ namespace IxleVel
         {
             try
             {
-                FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read);
-                FileStream fsOut = new FileStream(fileOut, FileMode.Create, FileAccess.Write);
-                var Password = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
-                Aes alg = Aes.Create();
-                alg.Key = Password.GetBytes(32);
-                alg.IV = Password.GetBytes(16);
-
-                CryptoStream csDecrypt = new CryptoStream(fsOut, alg.CreateDecryptor(), CryptoStreamMode.Write);
-
-
-                int bufferLen = 4096;
-
-                byte[] buffer = new byte[bufferLen];
-                int bytesRead;
-                do
+                using (FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read))
+                using (FileStream fsOut = new FileStream(fileOut, FileMode.Create, FileAccess.Write))
                 {
-                    bytesRead = fsIn.Read(buffer, 0, bufferLen);
-                    csDecrypt.Write(buffer, 0, bytesRead);
-                }
-                while (bytesRead != 0);
+                    var Password = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                    Aes alg = Aes.Create();
+                    alg.Key = Password.GetBytes(32);
+                    alg.IV = Password.GetBytes(16);
 
-                csDecrypt.Close();
-                fsIn.Close();
+                    CryptoStream csDecrypt = new CryptoStream(fsOut, alg.CreateDecryptor(), CryptoStreamMode.Write);
+
+
+                    int bufferLen = 4096;
+
+                    byte[] buffer = new byte[bufferLen];
+                    int bytesRead;
+                    do
+                    {
+                        bytesRead = fsIn.Read(buffer, 0, bufferLen);
+                        csDecrypt.Write(buffer, 0, bytesRead);
+                    }
+                    while (bytesRead != 0);
+
+                    csDecrypt.Close();
+                    fsIn.Close();
+                }
             }
             catch (Exception ex)
             { throw ex; }
