@@ -41,8 +41,8 @@ namespace IxleVel
             try
             {
                 byte[] clearBytes = Encoding.Unicode.GetBytes(clearText);
-                var Password = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
-                byte[] encryptedData = Encrypt(clearBytes, Password.GetBytes(32), Password.GetBytes(16));
+                var passwordDeriveBytes = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                byte[] encryptedData = Encrypt(clearBytes, passwordDeriveBytes.GetBytes(32), passwordDeriveBytes.GetBytes(16));
                 return Convert.ToBase64String(encryptedData);
             }
             catch
@@ -54,8 +54,8 @@ namespace IxleVel
 
             try
             {
-                var Password = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
-                return Encrypt(clearData, Password.GetBytes(32), Password.GetBytes(16));
+                var passwordDeriveBytes = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                return Encrypt(clearData, passwordDeriveBytes.GetBytes(32), passwordDeriveBytes.GetBytes(16));
             }
             catch
             { return null; }
@@ -68,10 +68,10 @@ namespace IxleVel
                 using (FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read))
                 using (FileStream fsOut = new FileStream(fileOut, FileMode.Create, FileAccess.Write))
                 {
-                    var Password = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                    var passwordDeriveBytes = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
                     Aes alg = Aes.Create();
-                    alg.Key = Password.GetBytes(32);
-                    alg.IV = Password.GetBytes(16);
+                    alg.Key = passwordDeriveBytes.GetBytes(32);
+                    alg.IV = passwordDeriveBytes.GetBytes(16);
 
                     CryptoStream csEncrypt = new CryptoStream(fsOut, alg.CreateEncryptor(), CryptoStreamMode.Write);
 
@@ -124,8 +124,8 @@ namespace IxleVel
             try
             {
                 byte[] cipherBytes = Convert.FromBase64String(cipherText);
-                var Password = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
-                byte[] decryptedData = Decrypt(cipherBytes, Password.GetBytes(32), Password.GetBytes(16));
+                var passwordDeriveBytes = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                byte[] decryptedData = Decrypt(cipherBytes, passwordDeriveBytes.GetBytes(32), passwordDeriveBytes.GetBytes(16));
                 return Encoding.Unicode.GetString(decryptedData);
             }
             catch
@@ -137,8 +137,8 @@ namespace IxleVel
 
             try
             {
-                var Password = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
-                return Decrypt(cipherData, Password.GetBytes(32), Password.GetBytes(16));
+                var passwordDeriveBytes = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                return Decrypt(cipherData, passwordDeriveBytes.GetBytes(32), passwordDeriveBytes.GetBytes(16));
             }
             catch
             { return null; }
@@ -151,10 +151,10 @@ namespace IxleVel
                 using (FileStream fsIn = new FileStream(fileIn, FileMode.Open, FileAccess.Read))
                 using (FileStream fsOut = new FileStream(fileOut, FileMode.Create, FileAccess.Write))
                 {
-                    var Password = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                    var passwordDeriveBytes = new PasswordDeriveBytes(this.Password, Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
                     Aes alg = Aes.Create();
-                    alg.Key = Password.GetBytes(32);
-                    alg.IV = Password.GetBytes(16);
+                    alg.Key = passwordDeriveBytes.GetBytes(32);
+                    alg.IV = passwordDeriveBytes.GetBytes(16);
 
                     CryptoStream csDecrypt = new CryptoStream(fsOut, alg.CreateDecryptor(), CryptoStreamMode.Write);
 
