@@ -83,7 +83,6 @@ namespace IxleVel
             {
 
                 string strCipherText = "";
-                string strPlainText = "";
 
                 SHA256 objHash = new SHA256Cng();
                 if (levelEncryption == 2)
@@ -113,8 +112,7 @@ namespace IxleVel
 
                 byte[] Key1 = Convert.FromBase64String(this.MyKey);
                 byte[] IV1 = Convert.FromBase64String(this.MyIV);
-                strPlainText = Decryption(strCipherText, Key1, IV1);
-                return strPlainText;
+                return Decryption(strCipherText, Key1, IV1);
             }
             catch (Exception)
             {

@@ -97,10 +97,9 @@ namespace IxleVel
                 MemoryStream objMemoryStream = new MemoryStream(bEncryptedText);
                 CryptoStream objCryptoStream = new CryptoStream(objMemoryStream, dCrypto.CreateDecryptor(Key, IV), CryptoStreamMode.Read);
                 byte[] bPlainText = new byte[bEncryptedText.Length];
-                int intLenText = objCryptoStream.Read(bPlainText, 0, bPlainText.Length);
+                objCryptoStream.Read(bPlainText, 0, bPlainText.Length);
                 objMemoryStream.Close();
                 objCryptoStream.Close();
-                String strPlainText = Encoding.Unicode.GetString(bPlainText, 0, intLenText);
                 return false;
             }
             catch

@@ -111,9 +111,7 @@ namespace IxleVel
 
                 cs.Close();
 
-                byte[] decryptedData = ms.ToArray();
-
-                return decryptedData;
+                return ms.ToArray();
             }
             catch
             { return null; }
