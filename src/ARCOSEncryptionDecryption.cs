@@ -28,7 +28,7 @@ namespace IxleVel
 
                 if (levelEncryption == 2)  //Yes Encryption-Uek With USER encryption using UEK
                 {
-                    //Get User Password based o Start date and Delete Date
+                    //Get User Password based on Start date and Delete Date
                     var userKeySData = UDEKList.FirstOrDefault(i => startDate >= i.StartDate &&
                                                         (startDate <= i.EndDate && i.EndDate != null));
                     if (userKeySData != null)
@@ -87,7 +87,7 @@ namespace IxleVel
                 SHA256 objHash = new SHA256Cng();
                 if (levelEncryption == 2)
                 {
-                    //Get User Password based o Start date and Delete Date
+                    //Get User Password based on Start date and Delete Date
                     var userKeySData = UDEKList.FirstOrDefault(i => startDate >= i.StartDate &&
                                                         (startDate <= i.EndDate && i.EndDate != null));
                     if (userKeySData != null)

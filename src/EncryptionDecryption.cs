@@ -89,8 +89,8 @@ namespace IxleVel
         {
             try
             {
-                byte[] Key = new byte[32];   // 32 byte key placeholder
-                byte[] IV = new byte[16];    // 16 byte IV placeholder
+                byte[] Key = new byte[32];   // 32 byte all-zero key
+                byte[] IV = new byte[16];    // 16 byte all-zero IV
 
                 AesCryptoServiceProvider dCrypto = new AesCryptoServiceProvider();
                 byte[] bEncryptedText = Convert.FromBase64String(EncryptedText);
